@@ -8,8 +8,8 @@ public class EncryptedNeuronHandler {
 	private EncryptedNeuron _encryptedNeuron;
 
     public EncryptedNeuronHandler(string value) {
-    	// The value is inserted into the markup unescaped, so a quote in it breaks the markup.
-    	_encryptedNeuron = Neuron.generate("<EncryptedNeuron name=\"AES\" data=\""+value+"\"/>", null) as EncryptedNeuron;
+    	// The value is escaped, so any text makes valid markup.
+    	_encryptedNeuron = Neuron.generate("<EncryptedNeuron name=\"AES\" data=\""+System.Security.SecurityElement.Escape(value)+"\"/>", null) as EncryptedNeuron;
     }
 
     public EncryptedNeuronHandler(EncryptedNeuron encryptedNeuron) {

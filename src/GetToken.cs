@@ -29,6 +29,7 @@ public class GetToken : AStateServiceRequest {
 		//if the username is empty then the user is not logged in
 
 		string username = eData.getChild("username", true).Text;
+		StateService.Username = username;
 
 		UnityEngine.Debug.LogWarning("token username ["+username+"]");
 

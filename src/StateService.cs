@@ -3,18 +3,26 @@ using UnityEngine;
 public class StateService {
 	public StateService() {}
 
+	private static string _username = string.Empty;
+
+	/// <summary>
+	/// The username of the last token reply; GetToken records it.
+	/// </summary>
 	public static string Username {
 		get {
-			return string.Empty;
+			return _username;
+		}
+		internal set {
+			_username = value;
 		}
 	}
 
 	/// <summary>
-	/// Always false, whatever the requests report.
+	/// True when the last token reply named a user.
 	/// </summary>
 	public static bool IsSignedIn {
 		get {
-			return false;
+			return _username.Length > 0;
 		}
 	}
 

@@ -1,0 +1,7 @@
+namespace GlobalDefines
+{
+    public static class ApplicationSettings
+    {
+        public static bool DO_DEBUG = true;
+    }
+}

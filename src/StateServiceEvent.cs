@@ -1,0 +1,3 @@
+using DeepThought;
+
+public delegate void StateServiceEvent(Neuron eData);
