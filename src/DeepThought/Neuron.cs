@@ -68,7 +68,7 @@ namespace DeepThought
 
         public bool Boolean
         {
-            get { bool value; return bool.TryParse(_text, out value) && value; }
+            get { return new Value(_text).Bool; }
             set { Text = value ? "true" : "false"; }
         }
 
