@@ -26,7 +26,7 @@ public class EncryptedStatNeuron : StatNeuron
                 SetValue(Value.Bool);
                 break;
             case "number":
-                // Number stats are stored as floats, so GetSafeInt parses a text like "1.5" as 0.
+                // Number stats are stored as floats, so GetSafeInt reads the float and drops its fraction.
                 SetValue(Value.Float);
                 break;
             case "text":
@@ -65,7 +65,7 @@ public class EncryptedStatNeuron : StatNeuron
 
     public override int GetSafeInt()
     {
-        return _value.safeInt;
+        return (int)_value.safeFloat;
     }
 
     public override bool GetSafeBool()

@@ -35,6 +35,7 @@ public class LocalisationNode : Neuron, ILocalisationProvider
         _useDoubleText = useDoubleText_;
         _localisation = localisation_;
         _fontsets = fontsets_;
+        RefreshFontSet();
     }
 
     public string CurrentFontSet
