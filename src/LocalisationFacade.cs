@@ -48,12 +48,12 @@ public sealed class LocalisationFacade : LocalisationNode
                     break;
                 }
 
-                localisationLoadCompelte(localisationData);
+                localisationLoadComplete(localisationData);
                 break;
         }
     }
 
-    void localisationLoadCompelte(Neuron localisation)
+    void localisationLoadComplete(Neuron localisation)
     {
         _localisation = localisation;
 
