@@ -224,8 +224,7 @@ public class LocalisationNode : Neuron, ILocalisationProvider
     {
         // Repeats each character: "ab" becomes "aabb".
         StringBuilder sb = new StringBuilder(s.Length * 2);
-        var cs = s.ToCharArray();
-        foreach(var c in cs)
+        foreach(var c in s)
         {
             sb.AppendFormat("{0}{1}", c, c);
         }
