@@ -46,8 +46,8 @@ public abstract class AStateServiceRequest {
 		request.methodConfig = methodConfig;
 		// Set after request exists so the setter also pushes the config onto the request.
 		Config = config;
-        request.CallSuccess += new StateServiceEvent(ResponseSuccess);
-        request.CallFailed += new StateServiceEvent(ResponseFailure);
+        request.CallSuccess += ResponseSuccess;
+        request.CallFailed += ResponseFailure;
 
 		CheckTokenRequirement(method, methodConfig);
 	}
